@@ -244,7 +244,7 @@ namespace SmartView.CustomLogic {
                 // The first segment names the screen tag with any '#' removed; the
                 // case-insensitive match happens in getScreenTag. An unknown name yields null, and
                 // the resulting exception is swallowed below, so the method returns null.
-                string realName = getScreenTag(expr[0].Replace('#'.ToString(), ""))._Name;
+                string realName = getScreenTag(expr[0].Replace("#", ""))._Name;
 				// Only the part after the last '/' of the bound tag name is kept, then any member
 				// segments are appended, e.g. "#eSignOK.Value" bound to "Area/Ok" gives
 				// "Ok.Value".
@@ -427,7 +427,7 @@ namespace SmartView.CustomLogic {
 			ITagProperty[] tags = new ITagProperty[1];
 			// The "CURRENTUSER;0" reference must stay in step with the Func method that reads
 			// tags[0].
-			tags[0] = ViewerTagManager.GetTagProperty(((string)("CURRENTUSER;0")), true);
+			tags[0] = ViewerTagManager.GetTagProperty("CURRENTUSER;0", true);
 			return tags;
 		}
 		
