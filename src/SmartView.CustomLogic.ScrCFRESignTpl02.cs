@@ -378,8 +378,7 @@ namespace SmartView.CustomLogic {
 
 		public  Kernel.Tag.ITagProperty[] GetTags0c6c7ee1_d160_404c_b1f2_c0ed2852fbaf() {
 			
-			ITagProperty[] tags = new ITagProperty[0];
-			return tags;
+			return new ITagProperty[0];
 		}
 		
 		public  Kernel.Tag.ITagProperty[] GetScreenTags0c6c7ee1_d160_404c_b1f2_c0ed2852fbaf() {
@@ -402,8 +401,7 @@ namespace SmartView.CustomLogic {
 		
 		public  Kernel.Tag.ITagProperty[] GetTags690d4fe0_7c4c_4c9e_9144_b4af082c3f19() {
 			
-			ITagProperty[] tags = new ITagProperty[0];
-			return tags;
+			return new ITagProperty[0];
 		}
 		
 		public  Kernel.Tag.ITagProperty[] GetScreenTags690d4fe0_7c4c_4c9e_9144_b4af082c3f19() {
@@ -433,8 +431,7 @@ namespace SmartView.CustomLogic {
 		
 		public  Kernel.Tag.ITagProperty[] GetScreenTags9636833f_9573_42a7_8772_42b98653c786() {
 			
-			ITagProperty[] tags = new ITagProperty[0];
-			return tags;
+			return new ITagProperty[0];
 		}
 		
 		public  void Startup(Kernel.Logic.ILogicalUnit sender) {
